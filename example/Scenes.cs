@@ -203,7 +203,7 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// Level n has rings 30 m apart, one more every fourth level; on every fifth the last ring is a landing ring.
+	/// Level n has rings 40 m apart, one more every fourth level; on every fifth the last ring is a landing ring.
 	/// Level 21, the distance run, has four rings whose last leads back to the first.
 	/// </summary>
 	static GameObject level(int n) {
@@ -217,7 +217,7 @@ public static class Scenes {
 		for (int i = 0; i < count; i++) {
 			bool last = i == count - 1, landing = last && n % 5 == 0;
 			GameObject ring = make("Ring" + i, rings.transform, false);
-			ring.transform.position = new Vector3(0, landing ? 1.5f : 4 + i % 2 * 2, 30 * (i + 1));
+			ring.transform.position = new Vector3(0, landing ? 1.5f : 5 + i % 2 * 2, 40 * (i + 1));
 			LoopScript loop = ring.AddComponent<LoopScript>();
 			loop.id = i;
 			loop.isLast = last && n != 21;
@@ -226,7 +226,7 @@ public static class Scenes {
 			ring.AddComponent<MeshRenderer>();
 			BoxCollider hoop = ring.AddComponent<BoxCollider>();
 			hoop.isTrigger = true;
-			hoop.size = landing ? new Vector3(8, 3, 16) : new Vector3(8, 8, 2);
+			hoop.size = landing ? new Vector3(8, 3, 16) : new Vector3(6, 4, 2);
 			loop.innerRing = make("Inner", ring.transform);
 			loop.innerRing.AddComponent<MeshRenderer>();
 			loop.outerRing = make("Outer", ring.transform);

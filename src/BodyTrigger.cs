@@ -29,10 +29,11 @@ public class BodyTrigger : MonoBehaviour {
 		}
 	}
 
-	// Each physics step inside a ring, so a landing ring passes once the plane has slowed down in it.
+	// Each physics step inside a ring while the flight goes on, so a landing ring passes once the plane has
+	// slowed down in it.
 	void OnTriggerStay(Collider other) {
 		LoopScript loop = other.GetComponent<LoopScript>();
-		if(loop != null) {
+		if(loop != null && !finish && !Motorcycle_Controller.crash) {
 			loop.planeContact();
 		}
 	}
