@@ -343,6 +343,7 @@ public class MenuButton : MonoBehaviour {
 		if(Menu_LevelSelect.currentLevelID >= 12 && PlayerPrefs.GetInt("shownRateScreen") != 1 && !Persistent.shownRateScreen ) {
 			PlayerPrefs.SetInt("shownRateScreen", 1);
 			Persistent.shownRateScreen = true;
+			Menu_Ingame.showEnjoyScreen();
 		} else if(Menu_LevelSelect.currentLevelID != clickTimerDefault) {
 			Menu_LevelSelect.nextLevel();
 		} else {

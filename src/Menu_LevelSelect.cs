@@ -327,7 +327,8 @@ public class Menu_LevelSelect : MonoBehaviour {
 		
 		BatteryIndicator.hideAll();
 		
-		Menu_Ingame.showRestartScreenBasic();
+		if (currentLevelID == 21) Menu_Ingame.showRestartScreen();
+		else Menu_Ingame.showRestartScreenBasic();
 
 		if (adDidLoad == true) Persistent.self.adTexture.gameObject.SetActive(true);
 

@@ -200,6 +200,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 		if (isControllable && !BodyTrigger.finish && !crash) {
 		
 			doRotations();
+			bikePos += forwardSpeed * Time.fixedDeltaTime;
 			
 			onGround = false;
 			if (Physics.Raycast(frontWheel.position, -body.transform.up, out hit, frontWheel.collider.bounds.extents.y  + 0.2f)) onGround = true;
