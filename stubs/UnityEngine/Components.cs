@@ -17,8 +17,8 @@ namespace UnityEngine {
 		public static bool multiTouchEnabled;
 		public static Vector3 acceleration, mousePosition;
 		public static Touch[] touches = new Touch[0];
-		static HashSet<KeyCode> held = new HashSet<KeyCode>(), lastHeld = new HashSet<KeyCode>();
-		static bool mouse, lastMouse;
+		static HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+		static bool mouse, mouseDown, mouseUp;
 
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
@@ -29,12 +29,21 @@ namespace UnityEngine {
 			for (int i = 0; i < positions.Length; i++) touches[i] = new Touch { position = positions[i], phase = TouchPhase.Began };
 		}
 
-		public static void setKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-		public static void setMouse(bool down) { mouse = down; }
+		/// <summary>A press or release counts in the next frame.</summary>
+		public static void setKey(KeyCode key, bool down) {
+			if (down && held.Add(key)) pressed.Add(key);
+			if (!down) held.Remove(key);
+		}
 
-		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !lastHeld.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return mouse && !lastMouse; }
-		public static bool GetMouseButtonUp(int button) { return !mouse && lastMouse; }
+		public static void setMouse(bool down) {
+			mouseDown |= down && !mouse;
+			mouseUp |= !down && mouse;
+			mouse = down;
+		}
+
+		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+		public static bool GetMouseButtonDown(int button) { return mouseDown; }
+		public static bool GetMouseButtonUp(int button) { return mouseUp; }
 		/// <summary>The one button, Jump, is Space.</summary>
 		public static bool GetButton(string button) { return held.Contains(KeyCode.Space); }
 
@@ -45,8 +54,8 @@ namespace UnityEngine {
 		}
 
 		internal static void endFrame() {
-			lastHeld = new HashSet<KeyCode>(held);
-			lastMouse = mouse;
+			pressed.Clear();
+			mouseDown = mouseUp = false;
 			for (int i = 0; i < touches.Length; i++) touches[i].phase = TouchPhase.Stationary;
 		}
 	}
