@@ -210,7 +210,7 @@ public static class Scenes {
 		GameObject root = make("lev_" + n, null);
 		BoxCollider ground = place("Ground", root.transform, new Vector3(0, -1, 0)).AddComponent<BoxCollider>();
 		ground.size = new Vector3(2000, 2, 2000);
-		make("StartPoint", root.transform).AddComponent<StartPoint>();
+		place("StartPoint", root.transform, new Vector3(0, 0, -10)).AddComponent<StartPoint>();
 		GameObject rings = make("Rings", root.transform);
 		rings.AddComponent<Wrapper>();
 		int count = n == 21 ? 4 : 1 + (n - 1) / 4;

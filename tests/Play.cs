@@ -56,6 +56,17 @@ public sealed class Play : IDisposable {
 		run("tap " + (level == 21 ? "Challenge" : "" + level), "seconds 1.2");
 	}
 
+	/// <summary>Puts the plane's body at a place, turned and moving as given.</summary>
+	public static void put(Vector3 position, Vector3 velocity, Vector3 angles = new Vector3()) {
+		Rigidbody body = Motorcycle_Controller.self.body;
+		body.transform.position = position;
+		body.transform.eulerAngles = angles;
+		body.velocity = velocity;
+		body.angularVelocity = Vector3.zero;
+	}
+
+	public static string text(string name) { return find(name).GetComponent<GUIText>().text; }
+
 	public void Dispose() {
 		Console.SetOut(console);
 		Assert.DoesNotContain("Exception", said);
