@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum KeyCode { None, Return, Escape, Space, R, UpArrow, DownArrow, RightArrow, LeftArrow, F5 }
+	public enum KeyCode { Return, Escape, Space, R, UpArrow, DownArrow, RightArrow, LeftArrow, F5 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary }
 
 	public struct Touch {
 		public Vector2 position;

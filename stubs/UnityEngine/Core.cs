@@ -25,7 +25,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>What Resources.Load hands back: the host's recipe for a fresh copy.</summary>
-	public class Prefab : Object {
+	class Prefab : Object {
 		internal Func<GameObject> make;
 	}
 

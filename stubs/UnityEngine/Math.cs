@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3 {
@@ -28,7 +27,6 @@ namespace UnityEngine {
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
 	}
 
 	public struct Quaternion {
@@ -72,7 +70,6 @@ namespace UnityEngine {
 				}
 				return new Vector3(wrap(ax), wrap(ay), wrap(az));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float wrap(float radians) {
