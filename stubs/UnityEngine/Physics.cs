@@ -66,6 +66,7 @@ namespace UnityEngine {
 		internal static void step() {
 			float dt = Time.fixedDeltaTime;
 			List<Collider> colliders = all<Collider>();
+			List<Rigidbody> owners = colliders.ConvertAll(c => body(c));
 			foreach (Rigidbody rb in all<Rigidbody>()) {
 				if (body(rb) != rb || rb.constraints == RigidbodyConstraints.FreezeAll) continue;
 				Transform t = rb.transform;
@@ -73,11 +74,11 @@ namespace UnityEngine {
 				t.position += rb.velocity * dt;
 				float turn = rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg;
 				if (turn > 0) t.rotation = Quaternion.AngleAxis(turn, rb.angularVelocity) * t.rotation;
-				foreach (Collider solid in colliders) {
-					if (solid.isTrigger || body(solid) != rb) continue;
-					foreach (Collider ground in colliders) {
-						if (ground.isTrigger || body(ground) != null) continue;
-						Bounds a = solid.bounds, b = ground.bounds;
+				for (int i = 0; i < colliders.Count; i++) {
+					if (colliders[i].isTrigger || owners[i] != rb) continue;
+					for (int j = 0; j < colliders.Count; j++) {
+						if (colliders[j].isTrigger || owners[j] != null) continue;
+						Bounds a = colliders[i].bounds, b = colliders[j].bounds;
 						if (!a.Intersects(b)) continue;
 						t.position += new Vector3(0, b.max.y - a.min.y, 0);
 						if (rb.velocity.y < 0) rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
@@ -88,8 +89,7 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = body(a), rb = body(b);
-					if (ra == rb || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+					if (owners[i] == owners[j] || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					string message = touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
 					send(a, message, b);
