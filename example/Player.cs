@@ -66,9 +66,8 @@ public static class Player {
 		foreach (GameObject g in Engine.objects) {
 			GUITexture t = g.GetComponent<GUITexture>();
 			if (g.name != parts[0] || t == null || !g.activeInHierarchy) continue;
-			Rect r = t.pixelInset;
-			Vector3 p = g.transform.position;
-			return new Vector2(p.x * Screen.width + r.x + r.width / 2 + x * (r.width / 2 - 1), p.y * Screen.height + r.y + r.height / 2 + y * (r.height / 2 - 1));
+			Rect r = t.GetScreenRect();
+			return new Vector2(r.x + r.width / 2 + x * (r.width / 2 - 1), r.y + r.height / 2 + y * (r.height / 2 - 1));
 		}
 		throw new ArgumentException("no active " + parts[0]);
 	}

@@ -9,14 +9,14 @@ public class Joystick : MonoBehaviour {
 
 	void Update() {
 		GUITexture gui = GetComponent<GUITexture>();
-		Rect inset = gui.pixelInset;
-		float middleX = transform.position.x * Screen.width + inset.x + inset.width / 2;
-		float middleY = transform.position.y * Screen.height + inset.y + inset.height / 2;
+		Rect box = gui.GetScreenRect();
+		float middleX = box.x + box.width / 2;
+		float middleY = box.y + box.height / 2;
 
 		staticPosition = Vector2.zero;
 		foreach(Touch touch in Input.touches) {
 			if(gui.HitTest(touch.position)) {
-				staticPosition = new Vector2(Mathf.Clamp((touch.position.x - middleX) / (inset.width / 2), -1, 1), Mathf.Clamp((touch.position.y - middleY) / (inset.height / 2), -1, 1));
+				staticPosition = new Vector2(Mathf.Clamp((touch.position.x - middleX) / (box.width / 2), -1, 1), Mathf.Clamp((touch.position.y - middleY) / (box.height / 2), -1, 1));
 			}
 		}
 	}

@@ -111,10 +111,12 @@ namespace UnityEngine {
 		public Rect pixelInset;
 
 		/// <summary>The screen box is the position's share of the screen plus the inset.</summary>
-		public bool HitTest(Vector3 screenPosition) {
+		public Rect GetScreenRect() {
 			Vector3 p = transform.position;
-			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height).Contains(screenPosition);
+			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
 		}
+
+		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
 	}
 
 	public class GUIText : Behaviour {
