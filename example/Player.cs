@@ -75,7 +75,12 @@ public static class Player {
 	static void show() {
 		foreach (GameObject g in Engine.objects) {
 			if (!g.activeInHierarchy) continue;
-			if (g.GetComponent<GUITexture>() != null) Console.WriteLine("[" + g.name + "]");
+			GUITexture t = g.GetComponent<GUITexture>();
+			if (t != null) {
+				string texture = t.texture != null && !string.IsNullOrEmpty(t.texture.name) ? " " + t.texture.name : "";
+				string mesh = g.GetComponent<MeshRenderer>() != null && !g.GetComponent<MeshRenderer>().enabled ? " mesh off" : "";
+				Console.WriteLine("[" + g.name + texture + mesh + "]");
+			}
 			if (g.GetComponent<GUIText>() != null) Console.WriteLine(g.name + ": " + g.GetComponent<GUIText>().text);
 		}
 	}
