@@ -76,9 +76,10 @@ public static class Player {
 		foreach (GameObject g in Engine.objects) {
 			if (!g.activeInHierarchy) continue;
 			GUITexture t = g.GetComponent<GUITexture>();
+			MeshRenderer m = g.GetComponent<MeshRenderer>();
 			if (t != null) {
 				string texture = t.texture != null && !string.IsNullOrEmpty(t.texture.name) ? " " + t.texture.name : "";
-				string mesh = g.GetComponent<MeshRenderer>() != null && !g.GetComponent<MeshRenderer>().enabled ? " mesh off" : "";
+				string mesh = m != null && !m.enabled ? " mesh off" : "";
 				Console.WriteLine("[" + g.name + texture + mesh + "]");
 			}
 			if (g.GetComponent<GUIText>() != null) Console.WriteLine(g.name + ": " + g.GetComponent<GUIText>().text);
