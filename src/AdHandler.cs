@@ -85,7 +85,7 @@ public class AdHandler{
 
 	static void HandleAdMobAndroidManagerinterstitialFailedToReceiveAdEvent (string obj)
 	{
-
+		waiting_for_interstitial = false;
 
 	}
 

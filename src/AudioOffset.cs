@@ -7,7 +7,7 @@ public class AudioOffset : MonoBehaviour {
 	IEnumerator Start() {
 
 		// Reseeding changes the global generator for every other Random user.
-		Random.seed=System.DateTime.Now.Millisecond;
+		Random.seed=System.DateTime.Now.Millisecond+GetInstanceID();
 
 		// The random delay of up to 1.5 s keeps copies of this sound from playing in sync.
 		yield return new WaitForSeconds(Random.Range(0.0f,1.5f));

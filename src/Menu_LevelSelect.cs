@@ -101,7 +101,7 @@ public class Menu_LevelSelect : MonoBehaviour {
 				if (hit.collider != null && hit.collider.gameObject.GetComponent<GUITexture>() != null) {
 					if (hit.collider.gameObject.name == "undo") {
 						showIntro();
-					} else if (!hit.collider.gameObject.GetComponent<GUITexture>().texture == levelCompletedTexture) {
+					} else if (hit.collider.gameObject.GetComponent<GUITexture>().texture == levelCompletedTexture) {
 						int levelID = int.Parse(hit.collider.gameObject.name);
 						LoadLevel(levelID);
 					}
@@ -116,7 +116,7 @@ public class Menu_LevelSelect : MonoBehaviour {
 				ray = Camera.main.ScreenPointToRay (touch.position);
 				
 				if (Physics.Raycast(ray, out hit)) {
-					if (!hit.collider.gameObject.GetComponent<GUITexture>().texture == levelCompletedTexture) {
+					if (hit.collider.gameObject.GetComponent<GUITexture>() != null && hit.collider.gameObject.GetComponent<GUITexture>().texture == levelCompletedTexture) {
 
 						if (loadingScreen != null) loadingScreen.SetActive (true);
 						int levelID = int.Parse(hit.collider.gameObject.name);

@@ -21,7 +21,7 @@ public class MoreGamesButton : MonoBehaviour {
 		{
 			foreach (Touch touch in Input.touches)
 			{
-				if (GetComponent<GUITexture>().HitTest(touch.position)) returnValue = true;
+				if (touch.phase == TouchPhase.Began && GetComponent<GUITexture>().HitTest(touch.position)) returnValue = true;
 			}
 		} else {
 			if (Input.GetMouseButtonDown(0) && GetComponent<GUITexture>().HitTest(Input.mousePosition)) returnValue = true;

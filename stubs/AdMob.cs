@@ -1,5 +1,6 @@
 // Stand-in for the AdMob Android plugin (AdMobAndroid, AdMobAndroidManager): no ads are fetched or shown. Each call
-// prints one line; a request makes an interstitial ready at once and displaying it closes it at once.
+// prints one line; a request makes an interstitial ready at once (or, while noFill is set, fails as with no fill or
+// no network) and displaying it closes it at once.
 using System;
 using UnityEngine;
 
@@ -17,11 +18,13 @@ public static class AdMobAndroidManager {
 
 	internal static void bannerReceived() { if (receivedAdEvent != null) receivedAdEvent(); }
 	internal static void interstitialReceived() { if (interstitialReceivedAdEvent != null) interstitialReceivedAdEvent(); }
+	internal static void interstitialFailed(string error) { if (interstitialFailedToReceiveAdEvent != null) interstitialFailedToReceiveAdEvent(error); }
 	internal static void interstitialDismissed() { if (interstitialDismissingScreenEvent != null) interstitialDismissingScreenEvent(); }
 }
 
 public static class AdMobAndroid {
 	static bool interstitialReady;
+	public static bool noFill;
 
 	public static void init(string publisherId) { Debug.Log("AdMob: init " + publisherId); }
 	public static void setTestDevices(string[] devices) { Debug.Log("AdMob: setTestDevices " + devices.Length); }
@@ -34,7 +37,11 @@ public static class AdMobAndroid {
 	public static void destroyBanner() { Debug.Log("AdMob: destroyBanner"); }
 
 	public static void requestInterstital(string unitId) {
-		Debug.Log("AdMob: requestInterstital");
+		Debug.Log("AdMob: requestInterstital" + (noFill ? " (no fill)" : ""));
+		if (noFill) {
+			AdMobAndroidManager.interstitialFailed("no fill");
+			return;
+		}
 		interstitialReady = true;
 		AdMobAndroidManager.interstitialReceived();
 	}

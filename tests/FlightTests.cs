@@ -150,6 +150,14 @@ public class FlightTests {
 	}
 
 	[Fact]
+	public void the_ingame_more_games_button_opens_its_address_once_a_touch() {
+		using var play = new Play();
+		play.startLevel(1);
+		string said = play.run("touch MoreGamesIngame", "frames 5", "touch", "frames 1");
+		Assert.Single(said.Split('\n'), l => l == "OpenURL " + Persistent.moreGamesURL);
+	}
+
+	[Fact]
 	public void level_20_has_its_own_win_screen_and_unlocks_nothing_more() {
 		using var play = new Play();
 		PlayerPrefs.SetInt("levelMax", 20);

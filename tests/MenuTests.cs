@@ -97,6 +97,35 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void a_level_button_with_a_collider_starts_its_level_by_click_or_touch_and_other_colliders_are_passed_over() {
+		using var play = new Play();
+		PlayerPrefs.SetInt("levelMax", 3);
+		play.toLevelSelect();
+		GameObject button = new GameObject("3");
+		button.transform.position = new Vector3(0, 3, 2);
+		button.AddComponent<GUITexture>().texture = Menu_LevelSelect.self.levelCompletedTexture;
+		button.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+		Vector3 middle = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		Input.mousePosition = middle;
+		Input.setMouse(true);
+		play.run("frames 1");
+		Input.setMouse(false);
+		Assert.Equal(3, Menu_LevelSelect.currentLevelID);
+		play.run("frames 25", "tap ExitIngame", "frames 2");
+		GameObject wall = new GameObject("Wall");
+		wall.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+		Input.setTouches(middle);
+		play.run("frames 1");
+		Assert.Equal(0, Menu_LevelSelect.currentLevelID);
+		Object.Destroy(wall);
+		play.run("frames 1");
+		Input.setTouches(middle);
+		play.run("frames 1");
+		Input.setTouches();
+		Assert.Equal(3, Menu_LevelSelect.currentLevelID);
+	}
+
+	[Fact]
 	public void escape_pauses_behind_the_exit_screen_and_continue_resumes() {
 		using var play = new Play();
 		play.startLevel(1);

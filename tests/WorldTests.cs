@@ -21,6 +21,17 @@ public class WorldTests {
 	}
 
 	[Fact]
+	public void a_request_that_gets_no_ad_does_not_block_the_next_one() {
+		using var play = new Play();
+		AdMobAndroid.noFill = true;
+		play.startLevel(1);
+		Assert.Contains("AdMob: requestInterstital (no fill)", play.said);
+		AdMobAndroid.noFill = false;
+		Play.put(GoalArea.instance.transform.position, Vector3.zero);
+		Assert.Contains("AdMob: requestInterstital\n", play.run("frames 2"));
+	}
+
+	[Fact]
 	public void the_camera_follows_the_plane_never_below_minus_7_and_snaps_back_on_the_menu() {
 		using var play = new Play();
 		play.startLevel(1);

@@ -10,6 +10,10 @@ namespace UnityEngine {
 	public class Object {
 		public string name;
 		internal bool destroyed;
+		static int lastId;
+		readonly int id = ++lastId;
+
+		public int GetInstanceID() { return id; }
 
 		/// <summary>A destroyed object compares equal to null, as in Unity.</summary>
 		public static bool operator ==(Object a, Object b) {
