@@ -141,10 +141,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 			
 			if (had_a_small_period_where_nothing_was_getting_touched) {
 
-				bool doOnce = false;
-				
-				if (ControlHandler.throttleDown) doOnce = true;
-				if (doOnce) {
+				if (ControlHandler.throttleDown) {
 					Menu_LevelSelect.restartLevel();
 				}
 			}
