@@ -83,7 +83,6 @@ public class MenuButton : MonoBehaviour {
 	bool had_period_where_no_fingers_down = false;
 	public static MenuButton currentAdvertButton;
 	bool anyFingersDown() {
-		bool ret = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
             foreach(Touch touch in Input.touches)
             {
