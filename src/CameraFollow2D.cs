@@ -24,7 +24,7 @@ public class CameraFollow2D : MonoBehaviour {
 
 
 
-		startPos=new Vector3(transform.position.x,transform.position.y,transform.position.z);
+		startPos=transform.position;
 
 		targX=startPos.x;
 		targY=startPos.y;
@@ -111,7 +111,7 @@ public class CameraFollow2D : MonoBehaviour {
 	public static void setCamPos() {
 
 		if(self!=null) {
-			self.gameObject.transform.position= (new Vector3(CameraFollow2D.startPos.x,CameraFollow2D.startPos.y, CameraFollow2D.startPos.z));
+			self.gameObject.transform.position=CameraFollow2D.startPos;
 			CameraFollow2D.targX=CameraFollow2D.startPos.x;
 			CameraFollow2D.targY=CameraFollow2D.startPos.y;
 			CameraFollow2D.targZ=CameraFollow2D.startPos.z;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Coin : MonoBehaviour {
 
-	Transform myChild;
+	Transform myTransform;
 
 	Vector3 startPos;
 
@@ -10,8 +10,8 @@ public class Coin : MonoBehaviour {
 	float bVal;
 
 	void Awake() {
-		startPos=new Vector3(transform.localPosition.x,transform.localPosition.y,transform.localPosition.z);
-		myChild=transform;
+		startPos=transform.localPosition;
+		myTransform=transform;
 	}
 
 	// Update is called once per frame
@@ -23,8 +23,8 @@ public class Coin : MonoBehaviour {
 		// degrees per second.
 		bVal=Mathf.Sin(tVal*3)*0.05f;
 		
-		myChild.localPosition=startPos+(new Vector3(0,bVal,0));
-		myChild.localEulerAngles=new Vector3(-90,tVal*120,0);
+		myTransform.localPosition=startPos+(new Vector3(0,bVal,0));
+		myTransform.localEulerAngles=new Vector3(-90,tVal*120,0);
 	}
 
 	

@@ -117,18 +117,16 @@ public class MenuButton : MonoBehaviour {
 			
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
 				
-				bool startedInsideButton = true;
+				bool noTouchOnButton = true;
 				
-				// Despite its name, startedInsideButton stays true only when no touch hits the
-				// button.
 				int numTouches = Input.touches.Length;
 				foreach(Touch touch in Input.touches)
                 {
 					if(GetComponent<GUITexture>().HitTest(touch.position)) {
-		                startedInsideButton = false;
+		                noTouchOnButton = false;
 		            }
 				}
-				if(!startedInsideButton) {
+				if(!noTouchOnButton) {
 					wasDownInside = true;
 				}
 				// Fires on release: a touch was over the button and the touch count has since
@@ -143,7 +141,7 @@ public class MenuButton : MonoBehaviour {
 					}
 					return true;
 				} else {
-					if(startedInsideButton) {
+					if(noTouchOnButton) {
 						wasDownInside = false;
 					}
 			        lastNumTouches = numTouches;
