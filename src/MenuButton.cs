@@ -341,7 +341,7 @@ public class MenuButton : MonoBehaviour {
 			PlayerPrefs.SetInt("shownRateScreen", 1);
 			Persistent.shownRateScreen = true;
 			Menu_Ingame.showEnjoyScreen();
-		} else if(Menu_LevelSelect.currentLevelID != clickTimerDefault) {
+		} else if(Menu_LevelSelect.currentLevelID != 20) {
 			Menu_LevelSelect.nextLevel();
 		} else {
 			Menu_LevelSelect.show(false);
